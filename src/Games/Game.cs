@@ -548,17 +548,20 @@ public class Game : IPlayer, IRules, INotifyPropertyChanged
     public static bool CheckWrongCompletedLines(int x, int y, int dx, int dy,
     Board b, ref List<Tile> checkdoubles)
     {
-        // Starts at 1 for the tile being placed and scans both ways at once, stopping only when
-        // both sides are empty. For example, two tiles to the left and three to the right give 6,
-        // which is still allowed.
+        // Starts at 1 for the tile being placed and scans both ways at once; each side stops at
+        // its own first empty cell. For example, two tiles to the left and three to the right
+        // give 6, which is still allowed.
         int nbTiles = 1;
+        bool ended = false, ended1 = false;
         for (int i = 1; i < 7; i++)
         {
             Cell? cell = b.GetCell(x + i * dx, y + i * dy);
             Cell? cell1 = b.GetCell(x - i * dx, y - i * dy);
-            if (cell?.Tile == null && cell1?.Tile == null) break;
-            if(!CheckTileInCompletedLines(cell?.Tile, ref nbTiles, ref checkdoubles)) return false;
-            if(!CheckTileInCompletedLines(cell1?.Tile, ref nbTiles, ref checkdoubles)) return false;
+            ended |= cell?.Tile == null;
+            ended1 |= cell1?.Tile == null;
+            if (ended && ended1) break;
+            if(!ended && !CheckTileInCompletedLines(cell?.Tile, ref nbTiles, ref checkdoubles)) return false;
+            if(!ended1 && !CheckTileInCompletedLines(cell1?.Tile, ref nbTiles, ref checkdoubles)) return false;
         }
         return (nbTiles <= 6);
 
@@ -601,16 +604,16 @@ public class Game : IPlayer, IRules, INotifyPropertyChanged
 
     /// <summary>
     /// Each occupied neighbour must share color or shape but not both. Its line must stay valid
-    /// beyond it, and tiles may not repeat across the checked lines.
+    /// beyond it, and tiles may not repeat within that line.
     /// </summary>
     public bool IsTilePlacementCorrect(Tile t, int x, int y, Board b, List<Cell?> surroundingCells)
     {
         bool previousTilesFound = false;
-        // This list is shared by all four neighbours of this placement.
-        List<Tile> checkDoubles = [];
         foreach (Cell? cell in surroundingCells)
         {
             if (cell?.Tile == null) continue;
+            // Each neighbour's line gets its own list.
+            List<Tile> checkDoubles = [];
             if (cell.Tile.GetColor != t.GetColor && cell.Tile.GetShape != t.GetShape)
             {
                 OnPlaceTile(new PlaceTileNotifiedEventArgs(t, " : Colors / Shapes do not match"+
