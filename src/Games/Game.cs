@@ -660,15 +660,13 @@ public class Game : IPlayer, IRules, INotifyPropertyChanged
     public int GetPlayerScore(Player player, ReadOnlyCollection<Cell> cellsPlayed, Board b)
     {
         if(cellsPlayed.Count == 0) return 0;
-        // One point per tile played, plus six more when all six were played.
+        // One point per tile played.
         int score = cellsPlayed.Count;
         int nbCellsInLine = cellsPlayed.Count;
         // Starts at 1 for the played tile itself. One counter serves every perpendicular line
         // walked.
         int nbCellsInPerpLine = 1;
         List<Cell> checkedCells = [];
-        if(cellsPlayed.Count == 6)
-            score += 6;
         // Marks with -1 the axis the played tiles vary along. Cells (3,5) and (4,5) give (-1, 5),
         // cells (3,5) and (3,6) give (3, -1), and a single tile gives (-1, -1).
         int cellsX = cellsPlayed[0].GetX;
