@@ -82,8 +82,7 @@ public class GameTests
         Assert.Equal(6, ann.Tiles.Count);
         Assert.Equal(104, game.GetTileBag().TilesBag.Count);
 
-        TileBag bag = game.GetTileBag();
-        while (bag.TilesBag.Count > 1) bag.RemoveTileInBag(bag.TilesBag[0]);
+        TileBag bag = LeaveInBag(game, 1);
         Hand(ann, "");
         Assert.False(game.DrawTiles(ann));
         Assert.Single(ann.Tiles);
@@ -92,10 +91,9 @@ public class GameTests
     [Fact]
     public void SwapTiles_PutsTilesBackAndRefillsTheHand()
     {
-        Game game = Started();
+        Game game = AnnPlaying();
         game.GiveTilesToPlayers();
         Player ann = game.PlayerList[0];
-        ann.IsPlaying = true;
         List<Tile> given = [ann.Tiles[0], ann.Tiles[1]];
         given.ForEach(t => ann.Tiles.Remove(t));
 
@@ -111,13 +109,11 @@ public class GameTests
     [InlineData(false, 2, 1, "Not enough tiles")]
     public void SwapTiles_RefusesAndGivesTheTilesBack(bool placed, int count, int bagLeft, string reason)
     {
-        Game game = Started();
+        Game game = AnnPlaying();
         game.GiveTilesToPlayers();
         Player ann = game.PlayerList[0];
-        ann.IsPlaying = true;
         if (placed) Assert.True(game.PlaceTile(ann, ann.Tiles[0], 8, 7));
-        TileBag bag = game.GetTileBag();
-        while (bag.TilesBag.Count > bagLeft) bag.RemoveTileInBag(bag.TilesBag[0]);
+        TileBag bag = LeaveInBag(game, bagLeft);
         List<Tile> given = ann.Tiles.Take(count).ToList();
         given.ForEach(t => ann.Tiles.Remove(t));
         string said = "";
@@ -136,13 +132,11 @@ public class GameTests
     [InlineData(0, "", "Red Round", true)]
     public void CheckGameOver_EndsWhenNoMoveIsLeftOrTheBagAndHandAreEmpty(int bagLeft, string annHand, string bobHand, bool over)
     {
-        Game game = Started();
+        Game game = AnnPlaying();
         Player ann = Hand(game.PlayerList[0], annHand);
         Hand(game.PlayerList[1], bobHand);
-        ann.IsPlaying = true;
         Put(game.Board, "8,7 Red Square");
-        TileBag bag = game.GetTileBag();
-        while (bag.TilesBag.Count > bagLeft) bag.RemoveTileInBag(bag.TilesBag[0]);
+        LeaveInBag(game, bagLeft);
         Player? ended = null;
         game.EndOfGameNotified += (_, e) => ended = e.Player;
 
@@ -155,8 +149,7 @@ public class GameTests
     [Fact]
     public void ClearGame_EmptiesEverything()
     {
-        Game game = Started();
-        game.PlayerList[0].IsPlaying = true;
+        Game game = AnnPlaying();
         Assert.True(Play(game, "8,7 Red Square"));
         game.ClearGame();
         Assert.Empty(game.PlayerList);

@@ -7,13 +7,6 @@ namespace QwirkleClassLibrary.Tests;
 
 public class RulesTests
 {
-    private static Game AnnPlaying()
-    {
-        Game game = Started();
-        game.PlayerList[0].IsPlaying = true;
-        return game;
-    }
-
     [Fact]
     public void PlaceTile_FirstTileAnywhereThenNextToIt()
     {

@@ -20,6 +20,22 @@ internal static class Setup
         return game;
     }
 
+    /// <summary>A started game of Ann and Bob with Ann playing.</summary>
+    public static Game AnnPlaying()
+    {
+        Game game = Started();
+        game.PlayerList[0].IsPlaying = true;
+        return game;
+    }
+
+    /// <summary>Takes tiles out of the bag until only the given number is left.</summary>
+    public static TileBag LeaveInBag(Game game, int left)
+    {
+        TileBag bag = game.GetTileBag();
+        while (bag.TilesBag.Count > left) bag.RemoveTileInBag(bag.TilesBag[0]);
+        return bag;
+    }
+
     public static Tile T(string text)
     {
         string[] words = text.Split(' ');
