@@ -663,12 +663,13 @@ public class Game : IPlayer, IRules, INotifyPropertyChanged
         // One point per tile played.
         int score = cellsPlayed.Count;
         int nbCellsInLine = cellsPlayed.Count;
-        // Starts at 1 for the played tile itself. One counter serves every perpendicular line
-        // walked.
+        // Set back to 1, for the played tile itself, at each played cell, so each perpendicular
+        // line is counted on its own.
         int nbCellsInPerpLine = 1;
         List<Cell> checkedCells = [];
         // Marks with -1 the axis the played tiles vary along. Cells (3,5) and (4,5) give (-1, 5),
-        // cells (3,5) and (3,6) give (3, -1), and a single tile gives (-1, -1).
+        // cells (3,5) and (3,6) give (3, -1), and a single tile takes its row as the line when it
+        // touches a tile there, else its column.
         int cellsX = cellsPlayed[0].GetX;
         int cellsY = cellsPlayed[0].GetY;
         if (cellsPlayed.Count > 1) {
@@ -678,7 +679,8 @@ public class Game : IPlayer, IRules, INotifyPropertyChanged
                 else if (cellsY != cell.GetY && cellsY != -1) cellsY = -1;
             }
         }
-        else cellsY = cellsX = -1;
+        else if (b.GetCell(cellsX - 1, cellsY)?.Tile != null || b.GetCell(cellsX + 1, cellsY)?.Tile != null) cellsX = -1;
+        else cellsY = -1;
 
         score += cellsPlayed.Sum
         (
@@ -686,8 +688,8 @@ public class Game : IPlayer, IRules, INotifyPropertyChanged
                                             new Tuple<int, int>(cellsX,cellsY), ref nbCellsInLine,
                                             ref nbCellsInPerpLine, ref checkedCells)
         );
-        // Completing six tiles in the main line or in a perpendicular line earns six bonus points.
-        if (nbCellsInLine == 6 || nbCellsInPerpLine == 6)
+        // Completing six tiles in the main line earns six bonus points.
+        if (nbCellsInLine == 6)
             score += 6;
         // The first score for a name is inserted, and later ones are added to the running total.
         if (!scoreBoard.TryAdd(player.NameTag, score))
@@ -700,13 +702,15 @@ public class Game : IPlayer, IRules, INotifyPropertyChanged
 
     /// <summary>
     /// Adds the tiles reached from each occupied neighbour of one played cell. Neighbours played
-    /// this turn or already counted are skipped, so no tile scores twice.
+    /// this turn or already counted are skipped, so no tile scores twice. A perpendicular line
+    /// completed to six earns six bonus points.
     /// </summary>
     public int CalculateAdjacentScore(Cell cell, Board b,
     ReadOnlyCollection<Cell> cellsPlayed, Tuple<int, int> orientation,
     ref int nbCellsInLine, ref int nbCellsInPerpLine, ref List<Cell> checkedCells)
     {
         int toAdd = 0;
+        nbCellsInPerpLine = 1;
         Cell?[] adjacentCells =
         [
             b.GetCell(cell.GetX + 1, cell.GetY),
@@ -726,6 +730,7 @@ public class Game : IPlayer, IRules, INotifyPropertyChanged
             checkedCells.Add(adjCell);
 
         }
+        if (nbCellsInPerpLine == 6) toAdd += 6;
         return toAdd;
     }
 
@@ -738,6 +743,8 @@ public class Game : IPlayer, IRules, INotifyPropertyChanged
     Tuple<int, int> orientation, ref int nbCellsInLine, ref int nbCellsInPerpLine, ref List<Cell> checkedCells)
     {
         int lineScore = 0;
+        // The played tile counts once in its perpendicular line, on the first side walked.
+        bool firstPerpSide = nbCellsInPerpLine == 1;
 
         for (int i = 1;  i < 6; i++)
         {
@@ -753,7 +760,7 @@ public class Game : IPlayer, IRules, INotifyPropertyChanged
             checkedCells.Add(checkCell);
             lineScore++;
         }
-        if (ShouldIncreaseScore(direction, orientation))
+        if (firstPerpSide && ShouldIncreaseScore(direction, orientation))
             lineScore++;
         return lineScore;
     }
@@ -762,7 +769,7 @@ public class Game : IPlayer, IRules, INotifyPropertyChanged
     /// True when walking across the line of play, for example up from a row play: orientation (-1,
     /// 5) with direction (0, -1). The played tile then earns one extra point for belonging to that
     /// perpendicular line. A row (3,5),(4,5) with a tile at (3,4) scores 2 + 1 + 1 = 4. A single
-    /// tile (-1, -1) never gets the extra point.
+    /// tile in a row and a column gets it from the column.
     /// </summary>
     public static bool ShouldIncreaseScore(Tuple<int, int> direction, Tuple<int, int> orientation)
     {

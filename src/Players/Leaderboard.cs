@@ -82,7 +82,7 @@ namespace QwirkleClassLibrary.Players
                     if (isVictory)
                     {
                         this.leaderboard[index].Victories++;
-                        OnPropertyChanged(nameof(this.leaderboard));
+                        OnPropertyChanged(nameof(this.Lb));
                     }
 
                     // Strictly greater only, so Points keeps the best score played rather than the
@@ -90,7 +90,7 @@ namespace QwirkleClassLibrary.Players
                     if (scoreGame.Value > this.leaderboard[index].Points)
                     {
                         this.leaderboard[index].Points = scoreGame.Value;
-                        OnPropertyChanged(nameof(this.leaderboard));
+                        OnPropertyChanged(nameof(this.Lb));
                     }
                 }
                 else
@@ -104,7 +104,7 @@ namespace QwirkleClassLibrary.Players
 
                     Score score = new Score(scoreGame.Key, now, scoreGame.Value, nbVictory);
                     this.leaderboard.Add(score);
-                    OnPropertyChanged(nameof(this.leaderboard));
+                    OnPropertyChanged(nameof(this.Lb));
                 }
 
                 // Cleared after the first entry so the remaining players are recorded as
@@ -113,7 +113,8 @@ namespace QwirkleClassLibrary.Players
             }
 
             // Sort the leaderboard.
-            this.leaderboard = new ObservableCollection<Score>(this.leaderboard.OrderByDescending(x => x.Points).ThenBy(x => x.Victories));
+            this.leaderboard = new ObservableCollection<Score>(this.leaderboard.OrderByDescending(x => x.Points).ThenByDescending(x => x.Victories));
+            OnPropertyChanged(nameof(this.Lb));
         }
     }
 }

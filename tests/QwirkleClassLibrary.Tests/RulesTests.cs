@@ -80,6 +80,9 @@ public class RulesTests
     [Theory]
     [InlineData("5,5 Red Square|7,5 Red Round", "6,5 Red Star", 3)]
     [InlineData("3,4 Red Round", "3,5 Red Square|4,5 Red Star", 4)]
+    [InlineData("3,4 Blue Square|3,6 Green Square", "3,5 Red Square|4,5 Red Round", 5)]
+    [InlineData("3,4 Blue Square|3,3 Green Square|4,6 Blue Round|4,7 Green Round|4,8 Yellow Round", "3,5 Red Square|4,5 Red Round", 9)]
+    [InlineData("4,5 Red Round|5,5 Red Square|6,2 Blue Star|6,3 Green Star|6,4 Yellow Star", "6,5 Red Star", 7)]
     [InlineData("", "2,3 Green Square|3,3 Green Round|4,3 Green Rhombus|5,3 Green Club|6,3 Green Shuriken|7,3 Green Star", 12)]
     [InlineData("2,3 Green Square|3,3 Green Round|4,3 Green Rhombus", "5,3 Green Club|6,3 Green Shuriken|7,3 Green Star", 12)]
     public void GetPlayerScore_CountsLinesAndTheSixBonusOnce(string board, string played, int score)
