@@ -10,13 +10,11 @@ using System.Runtime.CompilerServices;
 namespace QwirkleClassLibrary.Games;
 
 /// <summary>
+/// Game class that will manage the game.
 /// Only members marked DataMember are persisted, so PlayerSwapping and event subscribers are not
 /// carried over when a game is serialized and restored.
 /// </summary>
 [DataContract]
-/// <summary>
-/// Game class that will manage the game.
-/// </summary>
 public class Game : IPlayer, IRules, INotifyPropertyChanged
 {
     /// <summary>
