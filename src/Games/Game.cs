@@ -723,7 +723,7 @@ public class Game : IPlayer, IRules, INotifyPropertyChanged
             int dx = adjCell.GetX - cell.GetX;
             int dy = adjCell.GetY - cell.GetY;
             toAdd += CalculateLineScore(cellsPlayed, cell,
-                                            new(dx, dy), new (orientation.Item1, orientation.Item2),
+                                            new(dx, dy), orientation,
                                             ref nbCellsInLine, ref nbCellsInPerpLine,ref checkedCells);
             checkedCells.Add(adjCell);
 

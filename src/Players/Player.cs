@@ -98,8 +98,7 @@ namespace QwirkleClassLibrary.Players
         {
             // Remove matches by Tile.Equals, so the first tile with the same colour and shape
             // goes, not necessarily this instance.
-            bool b = this.Tiles.Remove(tile);
-            if (b)
+            if (this.Tiles.Remove(tile))
             {
                 this.OnPropertyChanged(nameof(this.Tiles));
                 return true;
