@@ -341,14 +341,14 @@ public class Game : IPlayer, IRules, INotifyPropertyChanged
     /// </summary>
     public string SetNextPlayer()
     {
-        int playinPlayer = GetPlayingPlayerPosition();
+        int playingPlayerPosition = GetPlayingPlayerPosition();
         // With nobody playing yet, the opening player is chosen instead.
-        if(playinPlayer == -1)
+        if(playingPlayerPosition == -1)
             return SetFirstPlayer(PlayerList);
-        players[playinPlayer].IsPlaying = false;
+        players[playingPlayerPosition].IsPlaying = false;
         // Wraps to the first player after the last. For example, position 2 of 3 moves to 0.
-        players[(playinPlayer+1)%players.Count].IsPlaying = true;
-        OnNextPlayer(new NextPlayerNotifiedEventArgs(players[(playinPlayer+1)%players.Count]));
+        players[(playingPlayerPosition+1)%players.Count].IsPlaying = true;
+        OnNextPlayer(new NextPlayerNotifiedEventArgs(players[(playingPlayerPosition+1)%players.Count]));
         return players[GetPlayingPlayerPosition()].NameTag;
     }
 
@@ -818,10 +818,10 @@ public class Game : IPlayer, IRules, INotifyPropertyChanged
     /// <param name="player"> player.</param>
     public bool CheckGameOver(Player player)
     {
-        List<int> output = CheckTilesBag();
+        List<int> playerTilesBagPos = CheckTilesBag();
         // The game is over when the bag is low and no listed player can move, or when the bag is
         // empty and the playing player's hand is empty.
-        if((output.Count != 0 && !CheckPlacementPossibilities(output))
+        if((playerTilesBagPos.Count != 0 && !CheckPlacementPossibilities(playerTilesBagPos))
         || (bag.TilesBag.Count == 0 && players[GetPlayingPlayerPosition()].Tiles.Count == 0 ))
         {
             // Handlers run before GameRunning is cleared and before the six-point bonus is added
